@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections;
+
+public class ButtonAppear : MonoBehaviour{
+
+    public bool up;
+    public bool down;
+
+
+    public virtual void Start (){
+    }
+
+
+
+    /// <summary>
+    /// Each flag fades the material alpha at 2 units per second, so a full fade from 0 to 1 takes
+    /// about 0.5 s. The flag clears itself once alpha passes the end value.
+    /// </summary>
+    public virtual void  Update (){
+
+        if (up) {
+            float appearTheDerp6969 = renderer.material.color.a;
+            appearTheDerp6969 += 2 * Time.deltaTime;
+            Color alpha = renderer.material.color;
+            alpha.a = appearTheDerp6969;
+            renderer.material.color = alpha;
+            if (renderer.material.color.a >= 1)
+                up = false;
+        }
+        if (down) {
+            float appearTheDerp6970 = renderer.material.color.a;
+            appearTheDerp6970 -= 2 * Time.deltaTime;
+            Color alpha = renderer.material.color;
+            alpha.a = appearTheDerp6970;
+            renderer.material.color = alpha;
+            if (renderer.material.color.a <= 0)
+                down = false;
+        }
+    }
+    /// <summary>
+    /// Clears the fade-out first so both fades never run at once, then waits 1 s before fading in.
+    /// </summary>
+    public virtual IEnumerator  Appear (){
+        down = false;
+        yield return new WaitForSeconds(1);
+        up = true;
+    }
+
+    /// <summary>
+    /// Mirror of Appear: stops any fade-in, waits 1 s, then fades out.
+    /// </summary>
+    public virtual IEnumerator  Disappear (){
+        up = false;
+        yield return new WaitForSeconds(1);
+        down = true;
+    }
+
+    public virtual void Main(){
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class boutonNotes : MonoBehaviour {
+	public Texture2D boutonOn, boutonOff;
+	public Transform bouton;
+
+	public virtual void Start () {
+		DoSwitch (false);
+	}
+
+	/// <summary>
+	/// Shows the "on" texture only for true.
+	/// </summary>
+	public virtual void DoSwitch(bool status){
+		bool go = true;
+		if (status == go) {
+						bouton.renderer.material.mainTexture = boutonOn;
+				} else {
+						bouton.renderer.material.mainTexture = boutonOff;
+				}
+	}
+	
+
+	public virtual void Main(){
+	}
+}
