@@ -28,9 +28,9 @@ public static class Program
     }
 
     /// <summary>A new start: empty engine, the scene, and its first frame.</summary>
-    public static GameObject Start(int width, int height, string prefs)
+    public static GameObject Start(int width, int height, string prefs, int? seed = null)
     {
-        Engine.Reset(width, height, prefs);
+        Engine.Reset(width, height, prefs, seed);
         GameObject zeGame = Scene.Build();
         Engine.Frame(Scene.Step);
         return zeGame;

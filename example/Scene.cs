@@ -117,29 +117,29 @@ public static class Scene
         Transform nbError = Text("nbError", errorController, 70, -3.5f, -14.5f);
         Transform bgTransf = Art(Make("bgTransf", null, 75, -4.5f, -5.5f, 12));
 
-        // In-game panels: pause, name and end, in generalController; buttons right of the reserve.
+        // In-game panels: pause, name and end, in generalController; their buttons in a column right of the reserve.
         Transform generalController = Make("generalController", null, 70, 0, 60);
         Transform pauseController = Make("pauseController", generalController, 0, 0, 20);
         Transform pauseFond = Art(Make("pauseFond", pauseController, 0.5f, -4, -4, 6));
-        Tappable(Make("_con5", pauseController, 0, -8, -12.8f, 0.8f), "igPause");
-        Tappable(Make("_qui4", pauseController, 0, -8, -14, 0.8f), "igPause");
+        Tappable(Make("_con5", pauseController, 0, -6.8f, -12.6f, 0.8f), "igPause");
+        Tappable(Make("_qui4", pauseController, 0, -8, -12.6f, 0.8f), "igPause");
         Transform pseudoController = Make("pseudoController", generalController, 0, 0, 20);
         Transform objectPseudo = Art(Make("objectPseudo", pseudoController, 0.5f, -4, -4, 6));
         Transform pTextTrans = Text("pTextTrans", pseudoController, 0, -3, -4);
-        Tappable(Make("pseudo_collider", pseudoController, 0, -8, -12.8f, 0.8f));
-        Tappable(Make("notNow_collider", pseudoController, 0, -8, -14, 0.8f));
+        Tappable(Make("pseudo_collider", pseudoController, 0, -6.8f, -12.6f, 0.8f));
+        Tappable(Make("notNow_collider", pseudoController, 0, -8, -12.6f, 0.8f));
         Transform okController = Make("okController", pseudoController, 0, 0, 20);
-        Tappable(Art(Make("ok_collider", okController, 0, -9.2f, -12.8f, 0.8f), Texture("okSign")));
+        Tappable(Art(Make("ok_collider", okController, 0, -9.2f, -12.6f, 0.8f), Texture("okSign")));
         Transform finController = Make("finController", generalController, 0, 0, 20);
         Transform objectFin = Art(Make("objectFin", finController, 0.5f, -4, -4, 6));
         Transform[] sTextTrans2 = Enumerable.Range(0, 5).Select(k => Text("finText" + k, finController, 0, -1.5f - k, -4)).ToArray();
         Transform finColliControl1 = Make("finColliControl1", finController, 0, 0, 20);
         Transform finColliControl2 = Make("finColliControl2", finController, 0, 0, 20);
-        Tappable(Make("backToMenu", finColliControl1, 0, -8, -12.8f, 0.8f));
-        Tappable(Make("nextGrid", finColliControl1, 0, -8, -14, 0.8f));
-        Tappable(Make("retryCo", finColliControl1, 0, -9.2f, -12.8f, 0.8f));
-        Tappable(Make("fin2Back", finColliControl2, 0, -8, -12.8f, 0.8f));
-        Tappable(Make("fin2Cont", finColliControl2, 0, -8, -14, 0.8f));
+        Tappable(Make("backToMenu", finColliControl1, 0, -6.8f, -12.6f, 0.8f));
+        Tappable(Make("nextGrid", finColliControl1, 0, -8, -12.6f, 0.8f));
+        Tappable(Make("retryCo", finColliControl1, 0, -9.2f, -12.6f, 0.8f));
+        Tappable(Make("fin2Back", finColliControl2, 0, -6.8f, -12.6f, 0.8f));
+        Tappable(Make("fin2Cont", finColliControl2, 0, -8, -12.6f, 0.8f));
 
         // The scripts, with the fields that the Inspector would fill.
         GameObject zeGame = new GameObject("zeGame");

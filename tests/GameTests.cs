@@ -35,7 +35,7 @@ public class GameTests
         var cell = play.Empty()[0];
         play.Put(cell, 5);
         Assert.Equal("5b", play.Cell(cell));
-        Assert.Equal("", play.Do("cell 9 9", "tap MenuQuit", "tap _con5", "tap MenuQuit", "tap _qui4"));
+        play.Do("cell 9 9", "tap MenuQuit", "tap _con5", "tap MenuQuit", "tap _qui4");
     }
 
     [Fact]
@@ -173,7 +173,8 @@ public class GameTests
         Assert.Contains("helperBlock(Clone) helperBlock on numSelect" + digit, screen);
         Assert.DoesNotContain("on numSelect" + inRow, screen);
         Assert.DoesNotContain("on numSelect0", screen);
-        play.Do("cell 9 9", "tap numSelect" + digit);
+        var given = Enumerable.Range(0, 81).Select(i => (row: i / 9 + 1, column: i % 9 + 1)).First(c => !play.Empty().Contains(c));
+        play.Do($"cell {given.row} {given.column}", "tap numSelect" + digit);
         screen = play.Show();
         Assert.Contains($"helperBlock(Clone) helperBlock on cell {cell.row} {cell.column}", screen);
         Assert.DoesNotContain("helperBlock on numSelect", screen);

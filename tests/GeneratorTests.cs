@@ -16,7 +16,7 @@ public class GeneratorTests
     [Fact]
     public void CalculLeavesAFullSolutionAndAPuzzleWithTheBlanksAskedThatSolveFinishes()
     {
-        Engine.Reset(1920, 1080, Path.GetTempFileName());
+        Engine.Reset(1920, 1080, Path.GetTempFileName(), seed: 1);
         GameObject go = new GameObject("zeGame");
         Generator generator = go.AddComponent<Generator>();
         Receiver receiver = go.AddComponent<Receiver>();

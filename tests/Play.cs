@@ -13,6 +13,7 @@ public class Play
 {
     public readonly GameObject zeGame;
     public readonly string prefs;
+    readonly StringWriter errors = new StringWriter();
     public game Game => zeGame.GetComponent<game>();
     public select Board => zeGame.GetComponent<select>();
 
@@ -22,7 +23,8 @@ public class Play
         Environment.SetEnvironmentVariable("LANG", lang);
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + (proxyPort == 0 ? FreePort() : proxyPort));
         this.prefs = prefs ?? Path.GetTempFileName();
-        zeGame = Program.Start(width, height, this.prefs);
+        Console.SetError(errors);
+        zeGame = Program.Start(width, height, this.prefs, seed: 1);
     }
 
     public static int FreePort()
@@ -34,7 +36,14 @@ public class Play
         return port;
     }
 
-    public string Do(params string[] commands) => string.Concat(commands.Select(c => Program.Command(zeGame, c)));
+    /// <summary>Plays the commands; each must find what it taps, and the scripts must log no error.</summary>
+    public void Do(params string[] commands)
+    {
+        foreach (string command in commands) {
+            Assert.Equal("", Program.Command(zeGame, command));
+            Assert.Equal("", errors.ToString());
+        }
+    }
 
     public string Show() => Program.Show(Board);
 
@@ -67,6 +76,7 @@ public class Play
     {
         string[] lines = Show().Split('\n');
         int grid = Array.FindIndex(lines, l => l.StartsWith("grid"));
+        Assert.True(grid >= 0, string.Join("\n", lines));
         return lines[grid + cell.row].Split(' ', StringSplitOptions.RemoveEmptyEntries)[cell.column - 1];
     }
 

@@ -24,9 +24,10 @@ namespace UnityEngine
         static int frameCount;
         public static bool quit;
 
-        /// <summary>Empties the scene and sets the screen and the PlayerPrefs file for a new start.</summary>
-        public static void Reset(int width, int height, string prefsFile)
+        /// <summary>Empties the scene and sets the screen, the PlayerPrefs file and, for a repeatable run, the random seed.</summary>
+        public static void Reset(int width, int height, string prefsFile, int? seed = null)
         {
+            Random.generator = seed == null ? new System.Random() : new System.Random(seed.Value);
             scene.Clear();
             routines.Clear();
             Time.time = 0;
