@@ -81,7 +81,7 @@ public static class Scene
         Transform m1RColContr = Make("m1RColContr", null, 0, 0, 600);
         Transform[] menu1Boutons = new Transform[8];
         for (int i = 0; i < 6; i++) {
-            menu1Boutons[i] = Art(Make(diffNames[i], mP1ColContr, 70, 64 - 1.6f * i + (i == 5 ? 9.8f : 0), 59, 1.2f));
+            menu1Boutons[i] = Art(Make(diffNames[i], mP1ColContr, 70, i == 5 ? 65.8f : 64 - 1.6f * i, 59, 1.2f));
             if (i < 5) Tappable(menu1Boutons[i], "igMenu1S");
         }
         menu1Boutons[6] = Tappable(Art(Make("Avancer", m1RColContr, 70, 55.5f, 90)));
