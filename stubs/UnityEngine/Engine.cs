@@ -30,6 +30,7 @@ namespace UnityEngine
             Random.generator = seed == null ? new System.Random() : new System.Random(seed.Value);
             scene.Clear();
             routines.Clear();
+            lastTaps = new Vector2[0];
             Time.time = 0;
             quit = false;
             Screen.width = width;
