@@ -39,8 +39,8 @@ public class Generator : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Returns 1 on success and 0 when the fill needs too many retries. Grids are indexed [column,
-	/// row] throughout.
+	/// Returns 1 on success and 0 when the fill or the blanking needs too many retries. Grids are
+	/// indexed [column, row] throughout.
 	/// </summary>
 	public virtual int Create() {
 	
@@ -135,14 +135,14 @@ public class Generator : MonoBehaviour
 		
 		grET = 0;
 		
-		// Blanks cells until casesVides have been removed. After 100 failed passes it stops
-		// retrying and reports success anyway.
+		// Blanks cells until casesVides have been removed. After 100 failed passes it gives up
+		// and returns 0, so Calcul starts over with a new full grid.
 		do{
 			x = this.PuzzleGen(grille);		//met en place la grille a resoudre
 			grET ++;
 			if(grET > 100){
 				print ("erreur generale");
-				x = 1;
+				return 0;
 			}
 			
 		}while(x == 0);

@@ -69,7 +69,7 @@ public class database : MonoBehaviour
             foreach (char c in tempName)
             {
                 if (!char.IsLetterOrDigit(c))
-                    tempName = tempName.Remove(tempName.Length - 1);
+                    tempName = tempName.Remove(tempName.IndexOf(c), 1);
             }
             if (tempName != string.Empty)
                 ((S_interface)zeGame.GetComponent(typeof(S_interface))).ShowOkSign(true);
@@ -89,7 +89,7 @@ public class database : MonoBehaviour
         var answer = www.text;
         var tempId = new int();
         print(answer);
-        if (~answer.IndexOf("-1") != 0) {
+        if (!String.IsNullOrEmpty(www.error) || ~answer.IndexOf("-1") != 0) {
             ((S_interface)zeGame.GetComponent(typeof(S_interface))).ShowIGMenu(1, true);
         } else {
             tempId = int.Parse(answer);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 
 
 [Serializable]
@@ -302,24 +303,25 @@ public class game : MonoBehaviour {
 	public void OnApplicationPause (bool paused) {
 		if(paused){
 			progPaused = true;
-			pauseTime = DateTime.Now.ToString();
+			pauseTime = DateTime.Now.ToString(CultureInfo.InvariantCulture);
 		}
 		
 		else if(!paused && progPaused){
-			String currentTimeString = DateTime.Now.ToString();
-			// The string is split on space into date and time, the date on "/", and the time on
-			// ":". Only date field 1 is used as the day number.
+			String currentTimeString = DateTime.Now.ToString(CultureInfo.InvariantCulture);
+			// Both times are written in the invariant culture, "MM/dd/yyyy HH:mm:ss". The string is
+			// split on space into date and time, the date on "/", and the time on ":". The date
+			// fields give the number of days from today.
 			String[] firstStringTab = pauseTime.Split(" "[0]);
 			String[] firstStringDay = firstStringTab[0].Split("/"[0]);
 			String[] firstStringTime = firstStringTab[1].Split(":"[0]);
 			// Seconds = s + m*60 + h*3600 + day*86400. For example, a pause at 10:15:30 and a
 			// resume at 10:16:00 on the same day add 30 seconds.
-			int firstStringTimeSeconds = int.Parse(firstStringTime[2]) + int.Parse(firstStringTime[1]) * 60 + int.Parse(firstStringTime[0]) * 3600 + int.Parse(firstStringDay[1])*86400;
+			int firstStringTimeSeconds = int.Parse(firstStringTime[2]) + int.Parse(firstStringTime[1]) * 60 + int.Parse(firstStringTime[0]) * 3600 + (new DateTime(int.Parse(firstStringDay[2]), int.Parse(firstStringDay[0]), int.Parse(firstStringDay[1])) - DateTime.Today).Days*86400;
 			
 			String[] secondStringTab = currentTimeString.Split(" "[0]);
 			String[] secondStringDay = secondStringTab[0].Split("/"[0]);
 			String[] secondStringTime = secondStringTab[1].Split(":"[0]);
-			int secondStringTimeSeconds = int.Parse(secondStringTime[2]) + int.Parse(secondStringTime[1]) * 60 + int.Parse(secondStringTime[0]) * 3600 + int.Parse(secondStringDay[1])*86400;
+			int secondStringTimeSeconds = int.Parse(secondStringTime[2]) + int.Parse(secondStringTime[1]) * 60 + int.Parse(secondStringTime[0]) * 3600 + (new DateTime(int.Parse(secondStringDay[2]), int.Parse(secondStringDay[0]), int.Parse(secondStringDay[1])) - DateTime.Today).Days*86400;
 			// Only whole seconds are counted, so a pause shorter than one second may add 0 or 1.
 			int sumToAdd = secondStringTimeSeconds - firstStringTimeSeconds;
 			chrono.GetComponent<chronometer>().AddTime(sumToAdd);

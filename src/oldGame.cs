@@ -145,6 +145,7 @@ public void Update()
                         camControl.transform.animation.Play ("avance");
                         SendMessage ("MenuChose", menuSelect);
                         menuType = 3;
+                        menuSelect = 90;
                         break;
                 }
             }
@@ -182,14 +183,14 @@ public void Update()
 	        if(Input.GetMouseButtonUp(0))
             {
                 // Index 6 of menu3Boutons is the back button; every other index picks a
-                // difficulty.
+                // difficulty, and 90 (nothing hovered yet) does nothing.
                 if(menuSelect == 6)
                 {
                     camControl.transform.animation.Play ("recule");
                     SendMessage ("MenuChose", 0);
                     menuType = 10;
                 }
-                else
+                else if(menuSelect != 90)
                 {
                     // menuSelect indexes difficulties directly, so difficulties needs one entry
                     // per non-back button.

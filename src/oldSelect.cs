@@ -266,6 +266,7 @@ public class oldSelect : MonoBehaviour
         SendMessage("DoSwitch", false);
         notes = false;
         x = 0;
+        ResetSelector();
     }
     
     public void ResetSelector ()

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -206,6 +207,17 @@ public class GameTests
         float before = chrono.GetTime();
         play.Do("background 2");
         Assert.True(chrono.GetTime() - before >= 1);
+        CultureInfo phone = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        phone.DateTimeFormat.ShortDatePattern = "dd.MM.yyyy";
+        phone.DateTimeFormat.LongTimePattern = "h:mm:ss tt";
+        CultureInfo.CurrentCulture = phone;
+        before = chrono.GetTime();
+        try {
+            play.Do("background 2");
+        } finally {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        }
+        Assert.InRange(chrono.GetTime() - before, 1, 4);
     }
 
     [Fact]

@@ -10,7 +10,8 @@ public class GeneratorTests
         public int[,] solution, puzzle;
         public void MakeRef(int[,] grid) => solution = (int[,])grid.Clone();
         public void DisplayGrid(int[,] grid) => puzzle = (int[,])grid.Clone();
-        public void DisplayNumSelector() { }
+        public bool numbersShown;
+        public void DisplayNumSelector() => numbersShown = true;
     }
 
     [Fact]
@@ -37,5 +38,18 @@ public class GeneratorTests
         }
         Assert.Equal(48, blanks);
         Assert.True(generator.Solve(generator.zeGrid));
+    }
+
+    [Fact]
+    public void CreateFailsAndShowsNoNumbersWhenTheBlanksCannotBeMade()
+    {
+        Engine.Reset(1920, 1080, Path.GetTempFileName(), seed: 1);
+        GameObject go = new GameObject("zeGame");
+        Generator generator = go.AddComponent<Generator>();
+        Receiver receiver = go.AddComponent<Receiver>();
+        generator.casesVides = 81;
+        Assert.Equal(0, generator.Create());
+        Assert.Null(receiver.puzzle);
+        Assert.False(receiver.numbersShown);
     }
 }

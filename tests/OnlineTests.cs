@@ -100,6 +100,17 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void ANameConfirmedWhenTheServerIsGoneShowsTheNamePanelInError()
+    {
+        Play play = new Play(proxyPort: port).Grid(training: false);
+        play.Solve();
+        server.Stop();
+        play.Do("tap pseudo_collider", "type ann", "tap ok_collider", "wait 0.1");
+        Assert.Contains("objectPseudo S_interface.englishReserve[2]", play.Show());
+        Assert.Equal("", PlayerPrefs.GetString("pseudo"));
+    }
+
+    [Fact]
     public void WithoutTheServerTheEndScreenOffersARetryThatWorksOnceItIsBack()
     {
         int laterPort = Play.FreePort();
