@@ -19,20 +19,20 @@ public class ButtonAppear : MonoBehaviour{
     public virtual void  Update (){
 
         if (up) {
-            float appearTheDerp6969 = renderer.material.color.a;
-            appearTheDerp6969 += 2 * Time.deltaTime;
-            Color alpha = renderer.material.color;
-            alpha.a = appearTheDerp6969;
-            renderer.material.color = alpha;
+            float alphaValue = renderer.material.color.a;
+            alphaValue += 2 * Time.deltaTime;
+            Color col = renderer.material.color;
+            col.a = alphaValue;
+            renderer.material.color = col;
             if (renderer.material.color.a >= 1)
                 up = false;
         }
         if (down) {
-            float appearTheDerp6970 = renderer.material.color.a;
-            appearTheDerp6970 -= 2 * Time.deltaTime;
-            Color alpha = renderer.material.color;
-            alpha.a = appearTheDerp6970;
-            renderer.material.color = alpha;
+            float alphaValue = renderer.material.color.a;
+            alphaValue -= 2 * Time.deltaTime;
+            Color col = renderer.material.color;
+            col.a = alphaValue;
+            renderer.material.color = col;
             if (renderer.material.color.a <= 0)
                 down = false;
         }

@@ -12,8 +12,7 @@ public class boutonNotes : MonoBehaviour {
 	/// Shows the "on" texture only for true.
 	/// </summary>
 	public virtual void DoSwitch(bool status){
-		bool go = true;
-		if (status == go) {
+		if (status) {
 						bouton.renderer.material.mainTexture = boutonOn;
 				} else {
 						bouton.renderer.material.mainTexture = boutonOff;

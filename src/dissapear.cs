@@ -3,18 +3,12 @@ public class dissapear : UnityEngine.MonoBehaviour
 {
 	public bool up = false;
 	public UnityEngine.Transform zeSelector;
-	public dissapear()
-	{
-	}
 	public virtual void  Start()
 	{
-			float a = 0.2f;
 			UnityEngine.Color b = zeSelector.renderer.material.color;
-			float w;
 			// The struct copy is edited and assigned back because Color is a value type.
-			b.a = w = a;
-			UnityEngine.Color x;
-			(zeSelector.renderer.material.color) = x = b;
+			b.a = 0.2f;
+			zeSelector.renderer.material.color = b;
 			up = true;
 	}
 	/// <summary>
@@ -22,12 +16,9 @@ public class dissapear : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void  SelectorReset()
 	{
-			float a = 0.2f;
 			UnityEngine.Color b = zeSelector.renderer.material.color;
-			float w;
-			b.a = w = a;
-			UnityEngine.Color x;
-			(zeSelector.renderer.material.color) = x = b;
+			b.a = 0.2f;
+			zeSelector.renderer.material.color = b;
 			up = true;
 	}
 	public virtual void  Update()
@@ -38,10 +29,8 @@ public class dissapear : UnityEngine.MonoBehaviour
 				if (zeSelector.renderer.material.color.a < 0.7f) {
 					float a = zeSelector.renderer.material.color.a + 0.4f * UnityEngine.Time.deltaTime;
 					UnityEngine.Color b = zeSelector.renderer.material.color;
-					float c;
-					b.a = c = a;
-					UnityEngine.Color d;
-					(zeSelector.renderer.material.color) = d = b;
+					b.a = a;
+					zeSelector.renderer.material.color = b;
 				}
 				if (zeSelector.renderer.material.color.a > 0.7f) {
 					up = false;
@@ -51,10 +40,8 @@ public class dissapear : UnityEngine.MonoBehaviour
 				// from 0.2 takes 1.25.
 				float e = zeSelector.renderer.material.color.a - 0.7f * UnityEngine.Time.deltaTime;
 				UnityEngine.Color f = zeSelector.renderer.material.color;
-				float g;
-				f.a = g = e;
-				UnityEngine.Color h;
-				(zeSelector.renderer.material.color) = h = f;
+				f.a = e;
+				zeSelector.renderer.material.color = f;
 				if (zeSelector.renderer.material.color.a < 0.1f) {
 					up = true;
 				}
