@@ -62,8 +62,8 @@ public class S_interface : MonoBehaviour{
 
 
 		//patch pour ipad
-		float height = (float) Screen.height * 1.00f;
-		float width = (float) Screen.width * 1.00f;
+		float height = Screen.height;
+		float width = Screen.width;
 		// Sets camSize to 4 × height/width. For example, 1080/1920 gives 2.25 (layout 0), 800/1280
 		// gives exactly 2.5 (still layout 0), and 768/1024 gives 3.0 (layout 2).
 		camSize = (height / width) * 4;
@@ -114,15 +114,13 @@ public class S_interface : MonoBehaviour{
 		public virtual void DisplayErrors(bool yes, string number){
 		if (yes) {
 			((TextMesh) nbError.GetComponent (typeof(TextMesh))).text = number;
-			int ix = 0;
 			Vector3 zee = errorController.position;
-			zee.z = ix;
+			zee.z = 0;
 			errorController.position = zee;
 		} else {
 			
-			int ix = -60;
 			Vector3 zee = errorController.position;
-			zee.z = ix;
+			zee.z = -60;
 			errorController.position = zee;
 		}
 	}
@@ -130,36 +128,30 @@ public class S_interface : MonoBehaviour{
 	//affiche menu avec choix entre pause, pseudo et fin
 	public virtual void ShowIGMenu(int type, bool isError) {
 
-		float gz = generalZ;
 		Vector3 ze = generalController.localPosition;
-		ze.z = gz;
+		ze.z = generalZ;
 		generalController.localPosition = ze;
 		
 		if (type == 0) {			//pause
-			int ix = 20;
 			Vector3 zee = pseudoController.localPosition;
-			zee.z = ix;
+			zee.z = 20;
 			pseudoController.localPosition = zee;
 			
-			ix = 20;
 			zee = finController.localPosition;
-			zee.z = ix;
+			zee.z = 20;
 			finController.localPosition = zee;
 			
-			ix = 0;
 			zee = pauseController.localPosition;
-			zee.z = ix;
+			zee.z = 0;
 			pauseController.localPosition = zee;
 
 		} else if (type == 1) {		//pseudo
-			int ix = 20;
 			Vector3 zee = pauseController.localPosition;
-			zee.z = ix;
+			zee.z = 20;
 			pauseController.localPosition = zee;
 			
-			ix = 20;
 			zee = finController.localPosition;
-			zee.z = ix;
+			zee.z = 20;
 			finController.localPosition = zee;
 
 			// The texture changes only for the name-entry panel; isError picks the second texture.
@@ -168,20 +160,17 @@ public class S_interface : MonoBehaviour{
 			else
 				objectPseudo.renderer.material.mainTexture = texPseudo1;
 			
-			ix = 0;
 			zee = pseudoController.localPosition;
-			zee.z = ix;
+			zee.z = 0;
 			pseudoController.localPosition = zee;
 			
 		} else if (type == 2) {		//fin
-			int ix = 20;
 			Vector3 zee = pauseController.localPosition;
-			zee.z = ix;
+			zee.z = 20;
 			pauseController.localPosition = zee;
 			
-			ix = 20;
 			zee = pseudoController.localPosition;
-			zee.z = ix;
+			zee.z = 20;
 			pseudoController.localPosition = zee;
 
 			if (isError == true)
@@ -191,48 +180,40 @@ public class S_interface : MonoBehaviour{
 			
 			// Only one of the two end-screen collider groups is in place at a time, so taps reach
 			// the buttons that match the texture shown.
-			ix = 0;
 			zee = finColliControl1.localPosition;
-			zee.z = ix;
+			zee.z = 0;
 			finColliControl1.localPosition = zee;
 			
-			ix = 20;
 			zee = finColliControl2.localPosition;
-			zee.z = ix;
+			zee.z = 20;
 			finColliControl2.localPosition = zee;
 			
-			ix = 0;
 			zee = finController.localPosition;
-			zee.z = ix;
+			zee.z = 0;
 			finController.localPosition = zee;
 		}
 		else if (type == 3) {
-			int ix = 20;
 			Vector3 zee = pauseController.localPosition;
-			zee.z = ix;
+			zee.z = 20;
 			pauseController.localPosition = zee;
 			
-			ix = 20;
 			zee = pseudoController.localPosition;
-			zee.z = ix;
+			zee.z = 20;
 			pseudoController.localPosition = zee;
 			
 
 				objectFin.renderer.material.mainTexture = texFin3;
 			
-			ix = 20;
 			zee = finColliControl1.localPosition;
-			zee.z = ix;
+			zee.z = 20;
 			finColliControl1.localPosition = zee;
 			
-			ix = 0;
 			zee = finColliControl2.localPosition;
-			zee.z = ix;
+			zee.z = 0;
 			finColliControl2.localPosition = zee;
 			
-			ix = 0;
 			zee = finController.localPosition;
-			zee.z = ix;
+			zee.z = 0;
 			finController.localPosition = zee;
 		}
 	}
@@ -240,15 +221,13 @@ public class S_interface : MonoBehaviour{
 	//affiche ok signe ou pas
 	public virtual void ShowOkSign(bool yes){
 		if (yes) {
-			int ix = 0;
 			Vector3 zee = okController.localPosition;
-			zee.z = ix;
+			zee.z = 0;
 			okController.localPosition = zee;
 
 		} else {
-			int ix = 20;
 			Vector3 zee = okController.localPosition;
-			zee.z = ix;
+			zee.z = 20;
 			okController.localPosition = zee;
 		}
 	}
@@ -257,9 +236,8 @@ public class S_interface : MonoBehaviour{
 	public virtual void HideIGMenu() {
 	
 		// z 60 moves the whole menu group out of view. ShowIGMenu restores it to generalZ.
-		int ix = 60;
 		Vector3 zee = generalController.localPosition;
-		zee.z = ix;
+		zee.z = 60;
 		generalController.localPosition = zee;
 
 	}
@@ -271,35 +249,29 @@ public class S_interface : MonoBehaviour{
 	/// </summary>
 	public virtual void MenuType(int type){
 		if (type == 0) {
-			int ix = -60;
 			Vector3 zee = menuPart1.localPosition;
-			zee.z = ix;
+			zee.z = -60;
 			menuPart1.localPosition = zee;
 			
-			ix = -60;
 			zee = menuPart2.localPosition;
-			zee.z = ix;
+			zee.z = -60;
 			menuPart2.localPosition = zee;
 			
-			ix = -60;
 			zee = menuPart3.localPosition;
-			zee.z = ix;
+			zee.z = -60;
 			menuPart3.localPosition = zee;
 
 		} else if (type == 1) {
-			int ix = -66;
 			Vector3 zee = menuPart1.localPosition;
-			zee.z = ix;
+			zee.z = -66;
 			menuPart1.localPosition = zee;
 			
-			ix = -80;
 			zee = menuPart2.localPosition;
-			zee.z = ix;
+			zee.z = -80;
 			menuPart2.localPosition = zee;
 			
-			float ixy = -58.246f;
 			zee = menuPart3.localPosition;
-			zee.z = ixy;
+			zee.z = -58.246f;
 			menuPart3.localPosition = zee;
 		}
 	}
@@ -317,14 +289,12 @@ public class S_interface : MonoBehaviour{
 		//type : 0-base/ 1-ratio entre 2.5 et 2.6/ 2-ratio au-dela de 2.6
 		
 		if (type == 0) {
-			int ix = 0;
 			Vector3 zee = modeController.localPosition;
-			zee.z = ix;
+			zee.z = 0;
 			modeController.localPosition = zee;
 			
-			ix = 0;
 			zee = IGQuitControl.localPosition;
-			zee.z = ix;
+			zee.z = 0;
 			IGQuitControl.localPosition = zee;
 
 			generalZ = 0;
@@ -333,50 +303,42 @@ public class S_interface : MonoBehaviour{
 		else if (type == 1) {
 
 	
-			int ix = -60;
 			Vector3 zee = modeController.localPosition;
-			zee.z = ix;
+			zee.z = -60;
 			modeController.localPosition = zee;
 			
-			float ixy = -12.4f;
 			zee = IGQuitControl.localPosition;
-			zee.z = ixy;
+			zee.z = -12.4f;
 			IGQuitControl.localPosition = zee;
 			generalZ = -0.87f;
 
-			float ih = 72.4f;
 			Vector3 ze = generalController.localPosition;
-			ze.x = ih;
+			ze.x = 72.4f;
 			generalController.localPosition = ze;
 
-			ih = -0.07f;
 			ze = generalController.localPosition;
-			ze.y = ih;
+			ze.y = -0.07f;
 			generalController.localPosition = ze;
 		}
 		else if (type == 2) {
 
-			int ix = -60;
 			Vector3 zee = modeController.localPosition;
-			zee.z = ix;
+			zee.z = -60;
 			modeController.localPosition = zee;
 
-			float ixy = -12.4f;
 			zee = IGQuitControl.localPosition;
-			zee.z = ixy;
+			zee.z = -12.4f;
 			IGQuitControl.localPosition = zee;
 			
 		
 			generalZ = -0.87f;
 
-			float ih = 72.4f;
 			Vector3 ze = generalController.localPosition;
-			ze.x = ih;
+			ze.x = 72.4f;
 			generalController.localPosition = ze;
 
-			ih = -0.07f;
 			ze = generalController.localPosition;
-			ze.y = ih;
+			ze.y = -0.07f;
 			generalController.localPosition = ze;
 		}
 	
