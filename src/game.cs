@@ -143,16 +143,15 @@ public class game : MonoBehaviour {
 		defaultPos.y = 0;
 		defaultPos.z = 0;
 		
-		float height = Screen.height *1.0f;
-		float width = Screen.width *1.0f;
+		float height = Screen.height;
+		float width = Screen.width;
 		// Screen aspect scaled by 4, which picks the layout. For example, 768/1024*4 = 3.0 takes
 		// the widest field of view (35), and 640/1136*4 ≈ 2.25 falls to the default layout (28).
 		// 800/1280*4 = 2.5 is not above 2.5, so it also gets the default layout.
 		camSize = height/width*4;
 		
 		//CM règle la bulle de names
-		float zeName = 77.5f;
-		SetLocalX(bHelpTransform, zeName);
+		SetLocalX(bHelpTransform, 77.5f);
 		bhelpPos = -0.2f;
 		boutonhelpPos = -12.4f;
 		// Only a ratio in (2.5, 2.6] takes this branch; it differs from the next one only in field
@@ -311,16 +310,16 @@ public class game : MonoBehaviour {
 			// Both times are written in the invariant culture, "MM/dd/yyyy HH:mm:ss". The string is
 			// split on space into date and time, the date on "/", and the time on ":". The date
 			// fields give the number of days from today.
-			String[] firstStringTab = pauseTime.Split(" "[0]);
-			String[] firstStringDay = firstStringTab[0].Split("/"[0]);
-			String[] firstStringTime = firstStringTab[1].Split(":"[0]);
+			String[] firstStringTab = pauseTime.Split(' ');
+			String[] firstStringDay = firstStringTab[0].Split('/');
+			String[] firstStringTime = firstStringTab[1].Split(':');
 			// Seconds = s + m*60 + h*3600 + day*86400. For example, a pause at 10:15:30 and a
 			// resume at 10:16:00 on the same day add 30 seconds.
 			int firstStringTimeSeconds = int.Parse(firstStringTime[2]) + int.Parse(firstStringTime[1]) * 60 + int.Parse(firstStringTime[0]) * 3600 + (new DateTime(int.Parse(firstStringDay[2]), int.Parse(firstStringDay[0]), int.Parse(firstStringDay[1])) - DateTime.Today).Days*86400;
 			
-			String[] secondStringTab = currentTimeString.Split(" "[0]);
-			String[] secondStringDay = secondStringTab[0].Split("/"[0]);
-			String[] secondStringTime = secondStringTab[1].Split(":"[0]);
+			String[] secondStringTab = currentTimeString.Split(' ');
+			String[] secondStringDay = secondStringTab[0].Split('/');
+			String[] secondStringTime = secondStringTab[1].Split(':');
 			int secondStringTimeSeconds = int.Parse(secondStringTime[2]) + int.Parse(secondStringTime[1]) * 60 + int.Parse(secondStringTime[0]) * 3600 + (new DateTime(int.Parse(secondStringDay[2]), int.Parse(secondStringDay[0]), int.Parse(secondStringDay[1])) - DateTime.Today).Days*86400;
 			// Only whole seconds are counted, so a pause shorter than one second may add 0 or 1.
 			int sumToAdd = secondStringTimeSeconds - firstStringTimeSeconds;
@@ -350,10 +349,9 @@ public class game : MonoBehaviour {
 			for(i = 0; i < menu1Boutons.Length; i++){
 				menu1Boutons[i].renderer.material.mainTexture = menuDiff1[i];
 			}
-			int zeScale = 90;
 			// menu1Boutons[6] is moved back to depth 90 whenever no difficulty is highlighted.
 			// Selecting a difficulty brings it forward to 58.2.
-			SetLocalZ(menu1Boutons[6], zeScale); 
+			SetLocalZ(menu1Boutons[6], 90);
 		}
 		
 		else if(menuType == 2){
@@ -364,8 +362,7 @@ public class game : MonoBehaviour {
 			for(i = 0; i < inGameBoutons.Length; i++){
 				inGameBoutons[i].renderer.material.mainTexture = inGame1[i];
 			}
-			int zeScale2 = 90;
-			SetLocalZ(menu1Boutons[6], zeScale2);
+			SetLocalZ(menu1Boutons[6], 90);
 		}
 	}
 	
@@ -482,7 +479,7 @@ public class game : MonoBehaviour {
 			zeBoutons = menu1Boutons;
 			if(i==1) zeBoutons = menu1Boutons;
 			for(int j = 0; j< zeBoutons.Length; j++){
-				SetAlpha(zeBoutons[j], zeBoutons[j].renderer.material.color.a - (200) * Time.deltaTime/20);
+				SetAlpha(zeBoutons[j], zeBoutons[j].renderer.material.color.a - 200 * Time.deltaTime/20);
 			}
 		}
 	}
@@ -507,8 +504,7 @@ public class game : MonoBehaviour {
 						if(difficulty==System.Array.IndexOf(menu1Boutons, hit.transform)){
 							menu1Boutons[difficulty].renderer.material.mainTexture = menuDiff1[difficulty];
 							difficulty = 90;
-							int tempscale = 90;
-							SetLocalZ(menu1Boutons[6], tempscale);
+							SetLocalZ(menu1Boutons[6], 90);
 							for(int k = 0; k < leDiffTemps.Length; k++) leDiffTemps[k] = String.Empty;
 							zeGame.GetComponent<database>().DummyDiff(difficulty);
 							zeGame.GetComponent<database>().UpdateTextTime(0, leDiffTemps, 99, difficulty);
@@ -528,7 +524,7 @@ public class game : MonoBehaviour {
 							else{
 								SetLocalZ(menu1Boutons[6], 58.2f);
 							}
-							for(int k = 0; k < 12; k++) leDiffTemps[k] = String.Empty;
+							for(int k = 0; k < leDiffTemps.Length; k++) leDiffTemps[k] = String.Empty;
 							StartCoroutine(zeGame.GetComponent<database>().GetOnlineTime(difficulty, leDiffTemps, 0));
 						}
 						
@@ -675,12 +671,12 @@ public class game : MonoBehaviour {
 		
 		
 		if(tempBoutons!=menuBoutons) if(menuBoutons[0].renderer.material.color.a>0)
-			for(i=0; i<menuBoutons.Length; i++) SetAlpha(menuBoutons[i], menuBoutons[i].renderer.material.color.a - (200) * Time.deltaTime/100);
+			for(i=0; i<menuBoutons.Length; i++) SetAlpha(menuBoutons[i], menuBoutons[i].renderer.material.color.a - 200 * Time.deltaTime/100);
 		if(tempBoutons!=menu1Boutons) if(menu1Boutons[0].renderer.material.color.a>0)
-			for(i=0; i<menu1Boutons.Length; i++) SetAlpha(menu1Boutons[i], menu1Boutons[i].renderer.material.color.a - (70) * Time.deltaTime/100);
+			for(i=0; i<menu1Boutons.Length; i++) SetAlpha(menu1Boutons[i], menu1Boutons[i].renderer.material.color.a - 70 * Time.deltaTime/100);
 		yield return new WaitForSeconds(1);
 		if(tempBoutons[0].renderer.material.color.a<1)
-			for(i=0; i<tempBoutons.Length; i++) SetAlpha(tempBoutons[i], tempBoutons[i].renderer.material.color.a + (200) * Time.deltaTime/100);
+			for(i=0; i<tempBoutons.Length; i++) SetAlpha(tempBoutons[i], tempBoutons[i].renderer.material.color.a + 200 * Time.deltaTime/100);
 	}
 	
 	
