@@ -241,10 +241,9 @@ public class select : MonoBehaviour {
 	
 	public virtual void ResetSelector () {
 		// Sets the selector's y back to 4; the same reset appears in Update.
-		int i = 4;
-		Vector3 a = selector.transform.position;
-		a.y = i;
-		selector.transform.position = a;
+		Vector3 pos = selector.transform.position;
+		pos.y = 4;
+		selector.transform.position = pos;
 		if (isChanging) {
 			x = 0;
 			isChanging = false;
@@ -261,7 +260,6 @@ public class select : MonoBehaviour {
 	} // END ADDNUMBER
 	
 	public virtual void ShowHelp(object type) {
-		bool a = true;
 		// Earlier helper clones are always destroyed first, so repeated calls never stack markers.
 		for (int i = 0; i < helpers.Length; i++) if (helpers[i] != null) Destroy (helpers[i].gameObject);
 
@@ -271,15 +269,15 @@ public class select : MonoBehaviour {
 			bool[] aRemove = new bool[10];
 			int j;
 			aRemove [0] = false;
-			for(int i = 1; i < 10; i++) aRemove[i] = a;
+			for(int i = 1; i < 10; i++) aRemove[i] = true;
 			for(int i = 0; i < 9; i++) {
 				if (zeGrid [actualz, i] != 0) {
 					j = zeGrid [actualz, i];
-					aRemove[j] = !a;
+					aRemove[j] = false;
 				}
 				if (zeGrid [i, actualy] != 0) {
 					j = zeGrid [i, actualy];
-					aRemove[j] = !a;
+					aRemove[j] = false;
 				}
 			}
 			int squareJ, squareI, l;
@@ -290,12 +288,12 @@ public class select : MonoBehaviour {
 				for(int k = squareI; k < squareI + 3; k++)
 					if (zeGrid[i,k] != 0) {
 						j = zeGrid[i,k];
-						aRemove[j] = !a;
+						aRemove[j] = false;
 					}
 			}
 			l = 0;
 			for(int i = 0; i < 10; i++){
-				if (aRemove[i] == a) {
+				if (aRemove[i]) {
 					helpers[l]= Instantiate (helperBlock , numSelect[i].position, Quaternion.identity) as Transform;
 					l++;
 				}
@@ -399,10 +397,9 @@ public class select : MonoBehaviour {
 						// number makes it active and each tapped cell then toggles between that
 						// number and 0.
 						if (selectedNumber == x) {
-							Vector3 i =	selector.transform.position;
-							int	j		= 4;
-							i.y = j;
-							selector.transform.position = i;
+							Vector3 pos = selector.transform.position;
+							pos.y = 4;
+							selector.transform.position = pos;
 							x = 0;
 							if (isTraining) HideHelp();
 							isChanging = false;
@@ -415,10 +412,9 @@ public class select : MonoBehaviour {
 							modeSViewer.renderer.material.mainTexture = modeTexture[1];
 						}
 					} else {
-						Vector3 i =	selector.transform.position;
-						int	j		= 4;
-						i.y = j;
-						selector.transform.position = i;
+						Vector3 pos = selector.transform.position;
+						pos.y = 4;
+						selector.transform.position = pos;
 						if (isTraining) HideHelp();
 						zeGrid [actualz, actualy] = selectedNumber;
 						PutBloc (actualz, actualy, selectedNumber);
