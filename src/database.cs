@@ -83,11 +83,10 @@ public class database : MonoBehaviour
     public virtual IEnumerator ConfirmName()
     {
         var url = "http://www.scores-server.example/sudoku/index.php?mode=create&pseudo=" + tempName;
-        WWW www;
-        www = new WWW(url);
+        WWW www = new WWW(url);
         yield return www;
         var answer = www.text;
-        var tempId = new int();
+        int tempId;
         print(answer);
         if (!String.IsNullOrEmpty(www.error) || ~answer.IndexOf("-1") != 0) {
             ((S_interface)zeGame.GetComponent(typeof(S_interface))).ShowIGMenu(1, true);
@@ -127,8 +126,7 @@ public class database : MonoBehaviour
         var pId = PlayerPrefs.GetInt("pId");
         var url = "http://www.scores-server.example/sudoku/index.php?mode=add&id=" + pId + "&pseudo=" + pseudo + "&score=" + zeTime + "&niveau=" + zediff;
         print(url);
-        WWW www;
-        www = new WWW(url);
+        WWW www = new WWW(url);
         yield return www;
         Debug.Log(www.text);
         if (!String.IsNullOrEmpty(www.error)) {
@@ -140,14 +138,12 @@ public class database : MonoBehaviour
                 PlayerPrefs.SetString("pseudo", string.Empty);
                 ((S_interface)zeGame.GetComponent(typeof(S_interface))).ShowIGMenu(1, false);
             } else {
-                var tempGetScores = tempText.Split(new Char[] {
-                    ";"[0]});
+                var tempGetScores = tempText.Split(';');
                 var j = 2;
-                var k = 0;
                 var l = 1;
-                var minute = new int();
-                var second = new int();
-                var totSecond = new int();
+                int minute;
+                int second;
+                int totSecond;
                 var tempOldTime = PlayerPrefs.GetString("record" + zediff);
                 print("tempoldtime = " + tempOldTime);
                 float oldTime;
@@ -182,8 +178,7 @@ public class database : MonoBehaviour
         zeTime = time;
         zediff = diff;
         var url = "http://www.scores-server.example/sudoku/index.php";
-        WWW www;
-        www = new WWW(url);
+        WWW www = new WWW(url);
         yield return www;
         for (var i = 0; i < 5; i++)
             tempScores[i] = string.Empty;
@@ -239,8 +234,7 @@ public class database : MonoBehaviour
         } else {
             url = "http://www.scores-server.example/sudoku/index.php?mode=get&niveau=" + diff;
         }
-        WWW www;
-        www = new WWW(url);
+        WWW www = new WWW(url);
         yield return www;
         var playerRank = 0;
         if (!String.IsNullOrEmpty(www.error)) {
@@ -248,15 +242,13 @@ public class database : MonoBehaviour
         } else {
             var tempText = www.text;
             print(tempText);
-            var tempGetScores = tempText.Split(new Char[] {
-                ";"[0]});
+            var tempGetScores = tempText.Split(';');
             var j = 0;
-            var k = 0;
             string l = null;
-            var minute = new int();
-            var second = new int();
+            int minute;
+            int second;
             string secondText = null;
-            var totSecond = new int();
+            int totSecond;
             if (pseudo != string.Empty && Array.IndexOf(tempGetScores, pseudo) != -1)
                 playerRank = int.Parse(tempGetScores[0]);
             print(playerRank);
@@ -283,18 +275,17 @@ public class database : MonoBehaviour
 
     public virtual void UpdateTextTime(int tGroup, string[] scores, int rank, int diff)
     {
-        var a = new int();
+        int lineRank;
         if (diff == zediff) {
             if (tGroup == 0) {
                 for (var i = 0; i < sTextTrans1.Length; i++) {
                     ((TextMesh)sTextTrans1[i].GetComponent(typeof(TextMesh))).text = scores[i];
-                    var x = scores[i].Split(new Char[] {
-                        "."[0]});
+                    var x = scores[i].Split('.');
                     if (x[0] != string.Empty)
-                        a = int.Parse(x[0]);
+                        lineRank = int.Parse(x[0]);
                     else
-                        a = 0;
-                    if (a == rank) {
+                        lineRank = 0;
+                    if (lineRank == rank) {
                         ((TextMesh)sTextTrans1[i].GetComponent(typeof(TextMesh))).color = new Color(0.9f, 0.86f, 0.38f, 1);
                         ((TextMesh)sTextTrans1[i].GetComponent(typeof(TextMesh))).fontStyle = FontStyle.Bold;
                     } else {
@@ -310,15 +301,14 @@ public class database : MonoBehaviour
                         ((TextMesh)sTextTrans2[i].GetComponent(typeof(TextMesh))).fontStyle = FontStyle.Normal;
                     }
                     if (i > 1) {
-                        var y = scores[i].Split(new Char[] {
-                            "."[0]});
+                        var y = scores[i].Split('.');
                         print(scores[i]);
                         print(y[0]);
                         if (y[0] != string.Empty)
-                            a = int.Parse(y[0]);
+                            lineRank = int.Parse(y[0]);
                         else
-                            a = 0;
-                        if (a == rank) {
+                            lineRank = 0;
+                        if (lineRank == rank) {
                             ((TextMesh)sTextTrans2[i].GetComponent(typeof(TextMesh))).color = new Color(0.9f, 0.86f, 0.38f, 1);
                             ((TextMesh)sTextTrans2[i].GetComponent(typeof(TextMesh))).fontStyle = FontStyle.Bold;
                         } else if (i > 0) {
@@ -352,40 +342,40 @@ public class database : MonoBehaviour
     public virtual void Charger(int nPuzzle, string zeFile)
     {
         print(zeFile);
-        var a = new System.IO.StreamReader(zeFile);
-        var i = new int();
-        var x = new int();
-        var y = new int();
+        var reader = new System.IO.StreamReader(zeFile);
+        int i;
+        int x;
+        int y;
         y = 0;
-        var z = new char[162];
-        a.Read(z, 0, 162);
+        var chars = new char[162];
+        reader.Read(chars, 0, 162);
         string s = null;
-        var g = new int[9, 9];
+        var grid = new int[9, 9];
         for (i = 0; i < 9; i++)
          {
             for (x = 0; x < 9; x++)
              {
-                s = s + z[y];
-                g[x, i] = int.Parse(s);
+                s = s + chars[y];
+                grid[x, i] = int.Parse(s);
                 y++;
                 s = string.Empty;
             }
         }
         s = string.Empty;
-        var random = new int[9, 9];
+        var solution = new int[9, 9];
         for (i = 0; i < 9; i++)
          {
             for (x = 0; x < 9; x++)
              {
-                s = s + z[y];
-                random[x, i] = int.Parse(s);
+                s = s + chars[y];
+                solution[x, i] = int.Parse(s);
                 y++;
                 s = string.Empty;
             }
         }
         ((select)zeGame.GetComponent(typeof(select))).DisplayNumSelector();
-        ((select)zeGame.GetComponent(typeof(select))).MakeRef(random);
-        ((select)zeGame.GetComponent(typeof(select))).DisplayGrid(g);
-        a.Close();
+        ((select)zeGame.GetComponent(typeof(select))).MakeRef(solution);
+        ((select)zeGame.GetComponent(typeof(select))).DisplayGrid(grid);
+        reader.Close();
     }
 }
