@@ -20,25 +20,25 @@ public class chronometer : MonoBehaviour{
 		if (timerStart) {
 			dummyTime = Time.time - zeTime;
 			
-			float a = Mathf.Floor (dummyTime / 60);
-			float b = Mathf.Floor (dummyTime % 60);
+			float minute = Mathf.Floor (dummyTime / 60);
+			float second = Mathf.Floor (dummyTime % 60);
 
-			string j = null;
-			string l = null;
+			string minuteText = null;
+			string secondText = null;
 			
 			//creation du timer
-			if (a < 10) {
-				j = "0" + a.ToString();
+			if (minute < 10) {
+				minuteText = "0" + minute.ToString();
 			} else
-				j = a.ToString();
+				minuteText = minute.ToString();
 			
-			if (b < 10) {
-				l = "0" + b.ToString();
+			if (second < 10) {
+				secondText = "0" + second.ToString();
 			} else
-				l = b.ToString();
+				secondText = second.ToString();
 				
 			
-			((TextMesh) chrono.GetComponent (typeof(TextMesh))).text = j + ":" + l;
+			((TextMesh) chrono.GetComponent (typeof(TextMesh))).text = minuteText + ":" + secondText;
 		}
 	}
 
