@@ -47,11 +47,11 @@ public class Generator : MonoBehaviour
 		int i;
 		int j = 0;
 		int x = 0;
-		int go = 0;
-		int grET =0;
+		int box = 0;
+		int attempts =0;
 	
 		retry = 0;
-		go = 0;
+		box = 0;
 
 		// retry was reset above and counts box fills across this whole attempt, so every attempt
 		// gets a fresh budget of 99.
@@ -67,80 +67,80 @@ public class Generator : MonoBehaviour
 		
 		
 		
-		go = 0;
+		box = 0;
 		do{
 		
 			//defini coordonnées des grilles 3x3
-			if (go == 0) {
+			if (box == 0) {
 				j = 3;
 				i = 3;
 			}
-			if (go == 1) {
+			if (box == 1) {
 				j = 0;
 				i = 3;
 			}
-			if (go == 2) {
+			if (box == 2) {
 				j = 6;
 				i = 3;
 			}
-			if (go == 3) {
+			if (box == 3) {
 				j = 3;
 				i = 0;
 			}
-			if (go == 4) {
+			if (box == 4) {
 				j = 3;
 				i = 6;
 			}
-			if (go == 5) {
+			if (box == 5) {
 				j = 0;
 				i = 0;
 			}
-			if (go == 6) {
+			if (box == 6) {
 				j = 6;
 				i = 0;
 			}
-			if (go == 7) {
+			if (box == 7) {
 				j = 0;
 				i = 6;
 			}
-			if (go == 8) {
+			if (box == 8) {
 				j = 6;
 				i = 6;
 			}
 		
 			//calcul de valeurs dans la grille 3x3
 		
-			if (grET > 100) {
+			if (attempts > 100) {
 				return 0;
 			}
 		
 		
 			x = this.CalculCase(j, i);
 
-		grET ++;
+		attempts ++;
 		
 			if (x == 2) {			//si trop de tentatives a revenir , rejette!!
 				return 0;
 			}
 		
 			if (x == 1) {			//si reussite complete de la 3x3 alors continue
-				go += 1;
+				box += 1;
 			}
-			if ((x == 1)&&(go == 9 )) {
+			if ((x == 1)&&(box == 9 )) {
 				x = 3;				//toute la grille est remplie: bravo!
 			}
 		
 		}while(x != 3);
 	
 		
-		grET = 0;
+		attempts = 0;
 		
 		// Blanks cells until casesVides have been removed. After 100 failed passes it gives up
 		// and returns 0, so Calcul starts over with a new full grid.
 		do{
 			x = this.PuzzleGen(grille);		//met en place la grille a resoudre
-			grET ++;
-			if(grET > 100){
+			attempts ++;
+			if(attempts > 100){
 				print ("erreur generale");
 				return 0;
 			}
